@@ -1,0 +1,8 @@
+namespace Wellevel.Lib.Core
+{
+    public interface IBadge
+    {
+        void SetBadge(int count);
+        int GetBadge();
+    }
+}

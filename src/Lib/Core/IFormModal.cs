@@ -1,0 +1,7 @@
+namespace Wellevel.Lib.Core
+{
+    public interface IFormModal
+    {
+        void SetModalResult(string returnText, object returnValue);
+    }
+}

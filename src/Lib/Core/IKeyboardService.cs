@@ -1,0 +1,8 @@
+namespace Wellevel.Lib.Core
+{
+    public interface IKeyboardService
+    {
+        void Enabled();
+        void Disabled();
+    }
+}

@@ -1,0 +1,7 @@
+namespace Wellevel.Lib.Core
+{
+    public interface INotificationHubService
+    {
+        void UpdateTags();
+    }
+}

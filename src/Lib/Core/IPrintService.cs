@@ -1,0 +1,7 @@
+namespace Wellevel.Lib.Core
+{
+    public interface IPrintService
+    {
+        void Print(string filePath);
+    }
+}

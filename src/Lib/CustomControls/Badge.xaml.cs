@@ -1,0 +1,6 @@
+using Xamarin.Forms;
+
+namespace Wellevel.Lib.CustomControls
+{
+    public enum BadgeColor { Colored, Light }
+}

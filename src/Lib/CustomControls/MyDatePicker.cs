@@ -1,0 +1,11 @@
+using Xamarin.Forms;
+
+namespace Wellevel.Lib.CustomControls
+{
+    public class MyDatePicker : DatePicker
+    {
+        public MyDatePicker()
+        {            
+        }
+    }
+}
