@@ -1,6 +1,5 @@
 using Wellevel.Lib.CustomControls;
 using Xamarin.Forms;
-using Xamarin.Forms.Xaml;
 
 namespace Wellevel.Pages
 {

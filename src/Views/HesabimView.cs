@@ -1,15 +1,11 @@
 using Plugin.Settings;
 using Plugin.Settings.Abstractions;
 using Xamarin.Forms;
-using Xamarin.Forms.Xaml;
-using Plugin.Permissions;
-using Plugin.Permissions.Abstractions;
 using Wellevel.Pages;
 using Wellevel.Dal.Repository;
 using Plugin.DeviceInfo;
 using Wellevel.Lib.Helpers;
 using Wellevel.Dal.Model.Account;
-using Wellevel.Dal.Model.Notification;
 using Wellevel.Lib.CustomControls;
 using System.Threading;
 using System.Threading.Tasks;

@@ -2,7 +2,7 @@ using System;
 
 using Xamarin.Forms;
 
-using Wellevel.Lib.Core.FormDelegates;
+using static Wellevel.Lib.Core.FormDelegates;
 
 namespace Wellevel.Lib.CustomControls
 {

@@ -2,7 +2,6 @@ using System;
 
 using Xamarin.Forms;
 
-using Wellevel.Lib.Core.Interfaces;
 
 namespace Wellevel.Lib.CustomControls
 {

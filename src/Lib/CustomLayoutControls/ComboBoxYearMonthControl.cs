@@ -4,7 +4,7 @@ using System.Collections.Generic;
 using Xamarin.Forms;
 
 using Wellevel.Lib.Core;
-using Wellevel.Lib.Core.FormDelegates;
+using static Wellevel.Lib.Core.FormDelegates;
 using Wellevel.Lib.CustomControls;
 using Wellevel.Lib.Helpers;
 

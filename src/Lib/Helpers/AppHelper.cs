@@ -1,5 +1,4 @@
 using Xamarin.Forms;
-using Wellevel.Lib.Json;
 using Wellevel.Models;
 using Wellevel.Lib.Core;
 using Microsoft.AspNet.SignalR.Client;
