@@ -42,7 +42,7 @@ namespace Wellevel.Tests
         {
             for (var end = DateTime.Now.AddSeconds(seconds); DateTime.Now < end; await Task.Delay(50))
                 if (await Run(condition)) return;
-            Assert.Fail("Not reached: " + what);
+            Assert.Fail("Not reached: " + what + "; alerts: " + string.Join(" | ", Alerts.Select(a => a.Message)));
         }
 
         public static async Task<AlertRequest> Alert(string message)

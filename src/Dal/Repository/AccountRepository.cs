@@ -58,6 +58,7 @@ namespace Wellevel.Dal.Repository
                         SettingsHelper.Current.AI_BagliCariPersoneller = resultObj.bagli_cari_personeller;
 
                         SettingsHelper.Current.AI_FirmaGuid = resultObj.firma_guid;
+                        SettingsHelper.Current.FirmaNo = resultObj.firma_no;
 
                         SettingsHelper.Current.AI_Grup = resultObj.grup;
 

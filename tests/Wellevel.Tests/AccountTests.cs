@@ -1,0 +1,140 @@
+using System;
+using System.Linq;
+using System.Text;
+using System.Threading;
+using System.Threading.Tasks;
+using Wellevel.Dal.Model.Account;
+using Wellevel.Dal.Repository;
+using Wellevel.Lib.CustomControls;
+using Wellevel.Lib.Helpers;
+using Wellevel.Pages;
+using Wellevel.Views;
+using Xamarin.Forms;
+using ZXing.Mobile;
+using Xunit;
+
+namespace Wellevel.Tests
+{
+    public class AccountTests
+    {
+        static SettingsHelper Settings => SettingsHelper.Current;
+
+        [Fact]
+        public async Task SignInStoresTheAccountAndOpensDashboard()
+        {
+            var app = await Servers.SignIn(Servers.Customer.ToUpperInvariant(), Servers.CustomerPassword);
+
+            Assert.IsType<Dashboard>(app.MainPage);
+            Assert.Equal("Ayşe Yılmaz", Settings.AI_Adi);
+            Assert.Equal(Servers.CustomerFirm, Settings.AI_FirmaGuid);
+            Assert.Equal(1, Settings.FirmaNo);
+            Assert.Equal("C0001", Settings.AI_Cari);
+            Assert.Equal(10, AppHelper.Current.GetPluginAuths().Single().plugin_no);
+        }
+
+        [Fact]
+        public async Task RefusedOrEmptySignInStaysOnLoginPage()
+        {
+            var app = await Servers.FreshApp();
+            var page = app.MainPage;
+            await Ui.Run(() => { page.Entry("Mail Adresiniz").Text = Servers.Customer; page.Button("BAĞLAN").SendClicked(); });
+            Assert.Equal("Hata", (await Ui.Alert("Şifre boş olamaz")).Title);
+            Assert.Equal("", Settings.ApiGuid);
+
+            await Ui.Run(() => { page.Entry("Şifreniz").Text = "yanlis"; page.Button("BAĞLAN").SendClicked(); });
+            await Ui.Until(() => Ui.Alerts.Any(a => a.Message.Contains("401")));
+            Assert.Same(page, app.MainPage);
+
+            await Ui.Run(() => { page.Entry("Mail Adresiniz").Text = "kimse@yok.example"; page.Button("BAĞLAN").SendClicked(); });
+            await Ui.Alert("Kullanıcı bulunamadı");
+        }
+
+        [Fact]
+        public async Task StartWithSavedSignInOpensDashboard()
+        {
+            await Servers.SignIn(Servers.Personnel, Servers.PersonnelPassword);
+            var app = await Ui.Run(() => new App());
+            Assert.IsType<Dashboard>(app.MainPage);
+        }
+
+        [Fact]
+        public async Task BarcodeConnectFillsSignInOrRefusesOtherCodes()
+        {
+            var app = await Servers.FreshApp();
+            var page = app.MainPage;
+            var code = Convert.ToBase64String(Encoding.UTF8.GetBytes("tr;http://www.panel.example/;g-1;kiosk@firma.example;Gizli.1"));
+            await Ui.Run(() => page.Button("BARKOD").SendClicked());
+            Assert.True(MobileBarcodeScanner.Present("MOBILECONNECT;" + code));
+            await Ui.Until(() => page.Entry("Mail Adresiniz").Text == "kiosk@firma.example");
+
+            Assert.Equal("Gizli.1", await Ui.Run(() => page.Entry("Şifreniz").Text));
+            Assert.Equal("panel.example", await Ui.Run(() => page.Entry("Server Url").Text));
+            Assert.Equal(("tr", "g-1", "http://www.panel.example/"), (Settings.ApiLangCode, Settings.ApiGuid, Settings.ApiUrl));
+
+            await Ui.Run(() => page.Button("BARKOD").SendClicked());
+            Assert.True(MobileBarcodeScanner.Present("ABC;123"));
+            Assert.Equal("Hata", (await Ui.Alert("Hatalı barkod")).Title);
+        }
+
+        [Fact]
+        public async Task ResetAfterConfirmationClearsSignIn()
+        {
+            await Servers.SignIn(Servers.Customer, Servers.CustomerPassword);
+            var app = await Ui.Run(() => new App());
+            await Ui.Run(() => app.MainPage = new LoginPage());
+            var page = app.MainPage;
+
+            await Ui.Run(() => page.Button("SIFIRLA").SendClicked());
+            (await Ui.Alert("Giriş bilgileriniz sıfırlanacak")).Answer("Evet");
+            await Ui.Alert("Giriş bilgileri sıfırlandı");
+
+            Assert.NotSame(page, app.MainPage);
+            Assert.Equal(("", "", ""), (Settings.ApiGuid, Settings.ApiUserName, Settings.ApiPassword));
+            Assert.Equal("", await Ui.Run(() => app.MainPage.Entry("Mail Adresiniz").Text));
+        }
+
+        [Fact]
+        public async Task LogoutAfterConfirmationClearsPasswordAndOpensLoginPage()
+        {
+            var app = await Servers.SignIn(Servers.Customer, Servers.CustomerPassword);
+            await Ui.Run(() => app.MainPage.Button("Çıkış").SendClicked());
+            var confirm = await Ui.Alert("Emin misiniz?");
+            Assert.Equal(("Onay", "Evet", "Hayır"), (confirm.Title, confirm.Accept, confirm.Cancel));
+            confirm.Answer("Evet");
+
+            await Ui.Until(() => app.MainPage is LoginPage);
+            Assert.Equal("", Settings.ApiPassword);
+            Assert.Equal(Servers.Customer, await Ui.Run(() => app.MainPage.Entry("Mail Adresiniz").Text));
+        }
+
+        [Theory]
+        [InlineData(Servers.Customer, Servers.CustomerPassword, "Yılmaz Tekstil A.Ş.", "Ayşe Yılmaz")]
+        [InlineData(Servers.Personnel, Servers.PersonnelPassword, null, "Mehmet Demir")]
+        public async Task AccountViewShowsCompanyContactOrPersonnel(string mail, string password, string company, string name)
+        {
+            await Servers.SignIn(mail, password);
+            var view = await Ui.Run(() => new HesabimView(new MyLayout(new ContentPage(), "background.png")));
+            await Ui.Run(view.LoadData);
+            await Ui.Until(() => view.Descendants().OfType<Label>().Any(l => l.Text == name));
+
+            var texts = await Ui.Run(() => view.Descendants().OfType<Label>().Select(l => l.Text).ToList());
+            Assert.Equal(new[] { company, name, mail }, texts);
+        }
+
+        [Fact]
+        public async Task SignUpRegistersNewMailOnce()
+        {
+            await Servers.FreshApp();
+            Settings.ApiUrl = "http://panel.tracking-host.example/";
+            var post = new AccountSignupPost { name = "Can", surname = "Öz", mail = "can" + Guid.NewGuid().ToString("N") + "@yeni.example", password = "Yeni.1" };
+
+            var first = await new AccountRepository().SignUp(post, CancellationToken.None);
+            Assert.True(Guid.TryParse(first.guid, out _));
+            Assert.Equal((post.mail, "Yeni.1"), (first.mail, first.password));
+
+            var second = await new AccountRepository().SignUp(post, CancellationToken.None);
+            Assert.Null(second.guid);
+            await Ui.Alert("Bu mail adresi zaten kayıtlı");
+        }
+    }
+}
