@@ -33,6 +33,20 @@ namespace Wellevel.Tests
         }
 
         [Fact]
+        public async Task DashboardShowsTitleTickingClockMailAndVersion()
+        {
+            var app = await Servers.SignIn(Servers.Customer, Servers.CustomerPassword);
+            var labels = await Ui.Run(() => app.MainPage.Descendants().OfType<Label>().ToArray());
+            var clock = labels[1];
+            await Ui.Until(() => !string.IsNullOrEmpty(clock.Text));
+            var first = await Ui.Run(() => clock.Text);
+            await Ui.Until(() => clock.Text != first, seconds: 3);
+
+            Assert.Equal(new[] { "Personel Devam Kontrol Sistemi", Servers.Customer, "Versiyon 1.0.0.0" }, labels.Where(l => l != clock).Select(l => l.Text));
+            Assert.NotNull(app.MainPage.Find<Image>().Source.Data);
+        }
+
+        [Fact]
         public async Task RefusedOrEmptySignInStaysOnLoginPage()
         {
             var app = await Servers.FreshApp();

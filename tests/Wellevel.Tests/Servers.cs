@@ -34,8 +34,7 @@ namespace Wellevel.Tests
         public static async Task<App> FreshApp()
         {
             _ = api.Value;
-            await Ui.Reset();
-            return await Ui.Run(() => new App());
+            return await Ui.Start();
         }
 
         // Signs in as the user would: mail and password typed, BAĞLAN tapped, up to the Dashboard.

@@ -11,8 +11,11 @@ namespace Wellevel.Tests
         [Fact]
         public async Task WithoutSavedSignInOpensEmptyLoginPageWithThemeStyles()
         {
-            await Ui.Reset();
-            var app = await Ui.Run(() => new App());
+            var app = await Ui.Start();
+            await Ui.Run(app.SendStart);
+
+            Assert.True(Microsoft.AppCenter.AppCenter.Configured);
+            Assert.Equal("tr-TR", System.Globalization.CultureInfo.CurrentCulture.Name);
 
             var page = Assert.IsType<LoginPage>(app.MainPage);
             Assert.All(page.Descendants().OfType<Entry>(), e => Assert.True(string.IsNullOrEmpty(e.Text)));

@@ -34,6 +34,13 @@ namespace Wellevel.Tests
             while (modals != null && modals.ModalStack.Count > 0) modals.PopModalAsync();
         });
 
+        // A fresh app, as the phone starts it: tr-TR, on its LoginPage when nothing is saved.
+        public static async Task<App> Start()
+        {
+            await Reset();
+            return await Run(() => new App());
+        }
+
         public static Task<T> Run<T>(Func<T> func) => Device.InvokeOnMainThreadAsync(func);
 
         public static Task Run(Action action) => Device.InvokeOnMainThreadAsync(action);

@@ -5,7 +5,7 @@ namespace Wellevel.Lib.Core
 {
     public class PinchToZoomContainer : ContentView
     {
-        double currentScale;
+        double currentScale = 1;
         double startScale;
         double xOffset;
         double yOffset;
