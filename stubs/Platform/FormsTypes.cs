@@ -109,7 +109,6 @@ namespace Xamarin.Forms
 
     public class Keyboard
     {
-        public static Keyboard Default { get; } = new Keyboard();
         public static Keyboard Numeric { get; } = new Keyboard();
     }
 

@@ -20,8 +20,6 @@ namespace ZXing.Mobile
     {
         static TaskCompletionSource<Result> scanning;
 
-        public static bool IsScanning => scanning != null && !scanning.Task.IsCompleted;
-
         // The camera sees this code; null: the user backs out. False when no scan is waiting.
         public static bool Present(string code)
         {
