@@ -4,6 +4,7 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Text;
+using System.Threading;
 using Wellevel;
 using Wellevel.Lib.Core;
 using Xamarin.Forms;
@@ -57,7 +58,11 @@ static class Program
         {
             var error = Device.InvokeOnMainThreadAsync(() => Execute(line.Trim())).Result;
             if (error != null) Print(error);
-            else Device.InvokeOnMainThreadAsync(PrintScreen).Wait();
+            else
+            {
+                Thread.Sleep(200); // lets what the command started (a scan's result, an answer's follow-up) reach the screen
+                Device.InvokeOnMainThreadAsync(PrintScreen).Wait();
+            }
         }
         Device.InvokeOnMainThreadAsync(app.SendSleep).Wait();
         return 0;
