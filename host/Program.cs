@@ -97,7 +97,6 @@ static class Program
                     var alert = alerts.LastOrDefault(a => !a.Answered.IsCompleted && (a.Accept == rest || a.Cancel == rest));
                     if (alert == null) return "Açık uyarıda böyle bir düğme yok: " + rest;
                     alert.Answer(rest);
-                    alerts.Remove(alert);
                 }
                 return null;
             case "scan":
