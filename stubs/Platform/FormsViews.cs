@@ -72,6 +72,9 @@ namespace Xamarin.Forms
             view.Layout(bounds);
             Add(view);
         }
+
+        // Bounds read by the flags (proportional or absolute) are the platform's layout work: not done here.
+        public void Add(View view, Rectangle bounds, AbsoluteLayoutFlags flags) => Add(view);
     }
 
     public abstract class Layout : View
@@ -87,7 +90,12 @@ namespace Xamarin.Forms
         public double Spacing { get; set; } = 6;
     }
 
-    public class AbsoluteLayout : Layout { }
+    public class AbsoluteLayout : Layout
+    {
+        public const double AutoSize = -1;
+    }
+
+    public enum AbsoluteLayoutFlags { PositionProportional = 3, All = -1 }
 
     public class ContentView : View
     {

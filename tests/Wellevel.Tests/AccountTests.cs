@@ -9,6 +9,7 @@ using Wellevel.Lib.CustomControls;
 using Wellevel.Lib.Helpers;
 using Wellevel.Pages;
 using Wellevel.Views;
+using Plugin.Settings;
 using Xamarin.Forms;
 using ZXing.Mobile;
 using Xunit;
@@ -30,6 +31,8 @@ namespace Wellevel.Tests
             Assert.Equal(1, Settings.FirmaNo);
             Assert.Equal("C0001", Settings.AI_Cari);
             Assert.Equal(10, AppHelper.Current.GetPluginAuths().Single().plugin_no);
+            Assert.Equal(Servers.CustomerPassword, Settings.ApiPassword);
+            Assert.Equal("", CrossSettings.Current.GetValueOrDefault(nameof(Settings.ApiPassword), ""));
         }
 
         [Fact]

@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using System.IO;
 using System.Linq;
 using System.Threading.Tasks;
@@ -33,6 +34,29 @@ namespace Wellevel.Tests
             entry.Text += "0";
             Assert.Equal("123.456.789", entry.Text);
             Assert.Equal("ADET", cell.View.Find<Label>().Text);
+
+            entry.Text = null;
+            Assert.Equal(("0", 0), (entry.Text, cell.GetResult()));
+            Assert.Equal(0, new FormNumberCell("adet").GetResult());
+        }
+
+        // A device whose own culture is not Turkish: the cells keep the Turkish form they are drawn in.
+        [Fact]
+        public async Task PercentCellReadsItsNumbersUnderAnotherCulture()
+        {
+            await Ui.Start();
+            var culture = CultureInfo.CurrentCulture;
+            CultureInfo.CurrentCulture = new CultureInfo("en-US");
+            try
+            {
+                var cell = new FormPercentCell("iskonto");
+                var entries = cell.View.Descendants().OfType<MyEntry>().ToArray();
+                cell.SetResultPercent(12.5);
+                cell.SetResultValue(1234.56);
+                Assert.Equal(new[] { "12", "500000", "1.234", "56" }, entries.Select(e => e.Text));
+                Assert.Equal((12.5, 1234.56), (cell.GetResultPercent(), cell.GetResultValue()));
+            }
+            finally { CultureInfo.CurrentCulture = culture; }
         }
 
         [Fact]
@@ -89,6 +113,8 @@ namespace Wellevel.Tests
             entry.Text = "12345";
             entry.Text = "123456";
             Assert.Equal(("12345", "12345"), (entry.Text, typed.Single()));
+            entry.Text = null;
+            Assert.Equal("", typed.Last());
         }
 
         class Screen : StringWriter
@@ -112,6 +138,12 @@ namespace Wellevel.Tests
 
             Assert.Equal("Aranıyor: 02125550000 (busy)", screen.ToString().Trim());
             Assert.False(busy.IsRunning || busy.IsVisible);
+
+            cell.SetResult("02125551111", "02125551111");
+            Console.SetOut(screen = new Screen { Busy = () => false });
+            try { ((TapGestureRecognizer)cell.ctrlPhone.GestureRecognizers.Single()).SendTapped(cell.ctrlPhone); }
+            finally { Console.SetOut(console); }
+            Assert.Equal("Aranıyor: 02125551111", screen.ToString().Trim());
         }
 
         [Fact]

@@ -29,6 +29,7 @@ namespace Wellevel.Tests
         public static Task Reset() => Device.InvokeOnMainThreadAsync(() =>
         {
             CrossSettings.Current.Clear();
+            Wellevel.Lib.Helpers.SettingsHelper.Current.ApiPassword = null;
             lock (Alerts) Alerts.Clear();
             var modals = Application.Current?.MainPage?.Navigation;
             while (modals != null && modals.ModalStack.Count > 0) modals.PopModalAsync();

@@ -22,14 +22,14 @@ namespace Wellevel.Lib.Behaviors
         private void OnEntryTextChanged(object sender, TextChangedEventArgs e)
         {
             var _sender = (MyEntry)sender;
-            if (_sender.Text.Length > MaxLength && MaxLength > 0)
+            if (_sender.Text?.Length > MaxLength && MaxLength > 0)
             {
                 _sender.TextChanged -= OnEntryTextChanged;
                 _sender.Text = e.OldTextValue;
                 _sender.TextChanged += OnEntryTextChanged;
             }
             else
-                _sender.SetTrigger(_sender, _sender.Text.ToString());
+                _sender.SetTrigger(_sender, _sender.Text ?? "");
 
         }
     }

@@ -1,3 +1,4 @@
+using System.Globalization;
 using Wellevel.Lib.CustomControls;
 using Wellevel.Lib.Helpers;
 using Xamarin.Forms;
@@ -24,7 +25,7 @@ namespace Wellevel.Lib.Behaviors
         {
             var _sender = (MyEntry)sender;
 
-            if (_sender.Text.Length > 11)
+            if (_sender.Text?.Length > 11)
             {
                 _sender.TextChanged -= OnEntryTextChanged;
                 _sender.Text = e.OldTextValue;
@@ -46,7 +47,7 @@ namespace Wellevel.Lib.Behaviors
             int isValid = _sender.Text.ToNumberSeperator();
 
             _sender.TextChanged -= OnEntryTextChanged;
-            _sender.Text = isValid.ToString("#,##0");
+            _sender.Text = isValid.ToString("#,##0", CultureInfo.GetCultureInfo("tr-TR"));
             _sender.TextChanged += OnEntryTextChanged;
 
             if (string.IsNullOrWhiteSpace(isValid.ToString()))

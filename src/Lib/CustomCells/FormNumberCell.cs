@@ -1,6 +1,7 @@
 using Wellevel.Lib.Behaviors;
 using Wellevel.Lib.Core;
 using Wellevel.Lib.CustomControls;
+using Wellevel.Lib.Helpers;
 using System;
 using Xamarin.Forms;
 
@@ -41,7 +42,7 @@ namespace Wellevel.Lib.CustomCells
         /// <returns>Output Value</returns>
         public int GetResult()
         {
-            var val = int.Parse(ctrlEntryNumber.Text.Replace(".", ""));
+            var val = ctrlEntryNumber.Text.ToNumberSeperator();
             return val;
         }
 

@@ -104,7 +104,7 @@ namespace Wellevel.Lib.CustomCells
 
             ctrlPhone.GestureRecognizers.Add(new TapGestureRecognizer((view) =>
             {
-                callNumber(myLayout, text);
+                callNumber(myLayout, ctrlPhone.Text);
             }));
 
             layout.Children.Add(lblTitle);

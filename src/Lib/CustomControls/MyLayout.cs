@@ -19,7 +19,7 @@ namespace Wellevel.Lib.CustomControls
                 HorizontalOptions = LayoutOptions.FillAndExpand,
                 VerticalOptions = LayoutOptions.FillAndExpand
             };
-            Children.Add(Content);
+            Children.Add(Content, new Rectangle(0, 0, 1, 1), AbsoluteLayoutFlags.All);
 
             busy = new ActivityIndicator
             {
@@ -29,7 +29,7 @@ namespace Wellevel.Lib.CustomControls
                 HorizontalOptions = LayoutOptions.Center,
                 VerticalOptions = LayoutOptions.Center
             };
-            Children.Add(busy);
+            Children.Add(busy, new Rectangle(0.5, 0.5, AutoSize, AutoSize), AbsoluteLayoutFlags.PositionProportional);
         }
 
         public void Start()

@@ -156,7 +156,7 @@ namespace Wellevel.Lib.CustomLayoutControls
                     index++;
                 }
 
-                this.ctrlComboBoxYear.SelectedIndex = index;
+                this.ctrlComboBoxYear.SelectedIndex = index < this.comboBoxYearList.Count ? index : -1;
             }
 
             if (this.comboBoxMonthList.Count > 0)
@@ -168,7 +168,7 @@ namespace Wellevel.Lib.CustomLayoutControls
                     index++;
                 }
 
-                this.ctrlComboBoxMonth.SelectedIndex = index;
+                this.ctrlComboBoxMonth.SelectedIndex = index < this.comboBoxMonthList.Count ? index : -1;
             }
         }
 

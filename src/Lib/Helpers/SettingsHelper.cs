@@ -1,5 +1,6 @@
 using Plugin.Settings;
 using Plugin.Settings.Abstractions;
+using Xamarin.Essentials;
 
 namespace Wellevel.Lib.Helpers
 {
@@ -15,7 +16,12 @@ namespace Wellevel.Lib.Helpers
         public string ApiGuid { get => AppSettings.GetValueOrDefault(nameof(ApiGuid), string.Empty); set => AppSettings.AddOrUpdateValue(nameof(ApiGuid), value); }
         public string ApiUrl { get => AppSettings.GetValueOrDefault(nameof(ApiUrl), string.Empty); set => AppSettings.AddOrUpdateValue(nameof(ApiUrl), value); }
         public string ApiUserName { get => AppSettings.GetValueOrDefault(nameof(ApiUserName), string.Empty); set => AppSettings.AddOrUpdateValue(nameof(ApiUserName), value); }
-        public string ApiPassword { get => AppSettings.GetValueOrDefault(nameof(ApiPassword), string.Empty); set => AppSettings.AddOrUpdateValue(nameof(ApiPassword), value); }
+        // The password is kept in the platform's secure storage (the keystore), not in the plain settings.
+        public string ApiPassword
+        {
+            get => SecureStorage.GetAsync(nameof(ApiPassword)).Result ?? string.Empty;
+            set { if (value == null) SecureStorage.Remove(nameof(ApiPassword)); else SecureStorage.SetAsync(nameof(ApiPassword), value).Wait(); }
+        }
         public string ApiToken { get => AppSettings.GetValueOrDefault(nameof(ApiToken), string.Empty); set => AppSettings.AddOrUpdateValue(nameof(ApiToken), value); }
 
         #endregion

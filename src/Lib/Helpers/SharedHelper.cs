@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Globalization;
 using System.Linq;
+using Newtonsoft.Json;
 
 namespace Wellevel.Lib.Helpers
 {
@@ -30,7 +31,7 @@ namespace Wellevel.Lib.Helpers
 
                 str = str.Trim();
 
-                var words = str.ToLower().Split(' ');
+                var words = str.ToLower(ci).Split(' ');
                 var newValue = "";
                 bool isFirst = true;
 
@@ -44,7 +45,7 @@ namespace Wellevel.Lib.Helpers
                     else
                         isFirst = false;
 
-                    newValue += word.Substring(0, 1).ToUpper() + word.Substring(1, word.Length - 1);
+                    newValue += word.Substring(0, 1).ToUpper(ci) + word.Substring(1, word.Length - 1);
                 }
 
                 return newValue;
@@ -57,7 +58,7 @@ namespace Wellevel.Lib.Helpers
 
         public static string ToJson(this Dictionary<string, object> data)
         {
-            var keyValues = data.Select(d => string.Format("[\"{0}\", \"{1}\"]", d.Key, d.Value));
+            var keyValues = data.Select(d => string.Format("[{0}, {1}]", JsonConvert.ToString(d.Key), JsonConvert.ToString(Convert.ToString(d.Value))));
             return "[" + string.Join(",", keyValues) + "]";
         }
 
@@ -158,10 +159,10 @@ namespace Wellevel.Lib.Helpers
             {
                 if (detaySplits[i] != null && detaySplits[i] != "")
                 {
-                    var dSplits = detaySplits[i].Split('=');
+                    var dSplits = detaySplits[i].Split(new[] { '=' }, 2);
                     if (dSplits[0] == key)
                     {
-                        result = dSplits[1].ToString();
+                        result = dSplits.Length > 1 ? dSplits[1] : "";
                         break;
                     }
                 }
@@ -245,7 +246,7 @@ namespace Wellevel.Lib.Helpers
                 var m = new System.Net.Mail.MailAddress(emailAddress);
                 return true;
             }
-            catch (FormatException)
+            catch (Exception)
             {
                 return false;
             }
