@@ -42,7 +42,7 @@ namespace Wellevel
 
                     check = usr.id > 0;
 
-                }).Wait();
+                }).ContinueWith(t => Device.BeginInvokeOnMainThread(() => { if (check) RootPage.NavigateTo(new Dashboard()); }));
             }
             if (check)
             {

@@ -81,7 +81,7 @@ namespace Wellevel.Pages
             Device.StartTimer(TimeSpan.FromSeconds(1), () =>
             {
                 lblTarihSaat.Text = DateTime.Now.ToString("dd.MM.yyyy HH:mm:ss");
-                return true;
+                return Application.Current.MainPage == this;
             });
 
             
@@ -100,6 +100,7 @@ namespace Wellevel.Pages
                 bool check = await MessageBoxHelper.Confirm("Emin misiniz?");
                 if (check) {
                     SettingsHelper.Current.ApiPassword = "";
+                    signalR.Stop();
 
                     App.Current.MainPage = new LoginPage();
                 }
@@ -191,7 +192,7 @@ namespace Wellevel.Pages
             {
                 if (totalSec == 0)
                 {
-                    Navigation.PopModalAsync();
+                    if (Navigation.ModalStack.LastOrDefault() == this) Navigation.PopModalAsync();
                     return false;
                 }
 

@@ -192,27 +192,34 @@ namespace Wellevel.Pages
                 {
                     if (val[0] == "MOBILECONNECT")
                     {
-                        var data = System.Text.Encoding.UTF8.GetString(Convert.FromBase64String(val[1]), 0, Convert.FromBase64String(val[1]).Length).Split(';');
-                        var ApiLangCode = data[0];
-                        var ApiUrl = data[1];
-                        var ApiGuid = data[2];
-                        var ApiUserName = data[3];
-                        var ApiPassword = data[4];
-                        if (!string.IsNullOrWhiteSpace(ApiLangCode)
-                            && !string.IsNullOrWhiteSpace(ApiUrl)
-                            && !string.IsNullOrWhiteSpace(ApiGuid)
-                            && !string.IsNullOrWhiteSpace(ApiUserName)
-                            && !string.IsNullOrWhiteSpace(ApiPassword))
+                        try
                         {
-                            SettingsHelper.Current.ApiLangCode = ApiLangCode;
-                            SettingsHelper.Current.ApiUrl = ApiUrl;
-                            SettingsHelper.Current.ApiGuid = ApiGuid;
-                            SettingsHelper.Current.ApiUserName = ApiUserName;
-                            SettingsHelper.Current.ApiPassword = ApiPassword;
+                            var data = System.Text.Encoding.UTF8.GetString(Convert.FromBase64String(val[1]), 0, Convert.FromBase64String(val[1]).Length).Split(';');
+                            var ApiLangCode = data[0];
+                            var ApiUrl = data[1];
+                            var ApiGuid = data[2];
+                            var ApiUserName = data[3];
+                            var ApiPassword = data[4];
+                            if (!string.IsNullOrWhiteSpace(ApiLangCode)
+                                && !string.IsNullOrWhiteSpace(ApiUrl)
+                                && !string.IsNullOrWhiteSpace(ApiGuid)
+                                && !string.IsNullOrWhiteSpace(ApiUserName)
+                                && !string.IsNullOrWhiteSpace(ApiPassword))
+                            {
+                                SettingsHelper.Current.ApiLangCode = ApiLangCode;
+                                SettingsHelper.Current.ApiUrl = ApiUrl;
+                                SettingsHelper.Current.ApiGuid = ApiGuid;
+                                SettingsHelper.Current.ApiUserName = ApiUserName;
+                                SettingsHelper.Current.ApiPassword = ApiPassword;
 
-                            entServer.Text = ApiUrl.Replace("http://", "").Replace("www.", "").Replace("/", "");
-                            entUsername.Text = ApiUserName;
-                            entPassword.Text = ApiPassword;
+                                entServer.Text = ApiUrl.Replace("http://", "").Replace("www.", "").Replace("/", "");
+                                entUsername.Text = ApiUserName;
+                                entPassword.Text = ApiPassword;
+                            }
+                        }
+                        catch (Exception ex) when (ex is FormatException || ex is IndexOutOfRangeException)
+                        {
+                            MessageBoxHelper.Show(TitleType.Error, "Hatalı barkod");
                         }
                     }
                     else
@@ -225,7 +232,7 @@ namespace Wellevel.Pages
 
         public async void btnSignIn_Clicked(object sender, EventArgs e)
         {
-            SettingsHelper.Current.ApiUrl = "http://panel.tracking-host.example/";
+            if (string.IsNullOrWhiteSpace(SettingsHelper.Current.ApiUrl)) SettingsHelper.Current.ApiUrl = "http://panel.tracking-host.example/";
             SettingsHelper.Current.ApiUserName = entUsername.Text.ToTrim();
             SettingsHelper.Current.ApiPassword = entPassword.Text.ToTrim();
 
@@ -320,11 +327,12 @@ namespace Wellevel.Pages
         {
             var data = "";
             var scanner = new MobileBarcodeScanner();
+            var scanning = true;
             Device.StartTimer(TimeSpan.FromSeconds(1), () =>
             {
-                scanner.AutoFocus();
+                if (scanning) scanner.AutoFocus();
 
-                return true;
+                return scanning;
             });
             await scanner.Scan().ContinueWith(t =>
             {
@@ -333,6 +341,7 @@ namespace Wellevel.Pages
                     if (t.Result != null) data = t.Result.Text.Trim();
                 });
             });
+            scanning = false;
             return data;
         }
     }

@@ -99,18 +99,18 @@ namespace Wellevel.Views
             {
             }
 
-            using (ctsLoadData = new CancellationTokenSource())
+            using (var cts = ctsLoadData = new CancellationTokenSource())
             {
                 try
                 {
                     myLayout.Start();
 
-                    await Task.Delay(500);
+                    await Task.Delay(500, cts.Token);
 
                     AccountRepository accountRepository = new AccountRepository();
 
                     var firmaNo = SettingsHelper.Current.FirmaNo;
-                    var userInfo = await accountRepository.AccountUserInfo(SettingsHelper.Current.AI_Cari, SettingsHelper.Current.AI_CariYetkili, SettingsHelper.Current.AI_CariPersonel, firmaNo, ctsLoadData.Token);
+                    var userInfo = await accountRepository.AccountUserInfo(SettingsHelper.Current.AI_Cari, SettingsHelper.Current.AI_CariYetkili, SettingsHelper.Current.AI_CariPersonel, firmaNo, cts.Token);
                     if (string.IsNullOrWhiteSpace(SettingsHelper.Current.AI_Cari)) {
                         lblKullaniciAdi.Text = userInfo.cari_personel_adi;
                     } else { 

@@ -1,5 +1,7 @@
 using System;
 using System.Linq;
+using System.Net;
+using System.Net.Sockets;
 using System.Text;
 using System.Threading;
 using System.Threading.Tasks;
@@ -71,26 +73,50 @@ namespace Wellevel.Tests
         {
             await Servers.SignIn(Servers.Personnel, Servers.PersonnelPassword);
             var app = await Ui.Run(() => new App());
-            Assert.IsType<Dashboard>(app.MainPage);
+            await Ui.Until(() => app.MainPage is Dashboard);
         }
 
         [Fact]
-        public async Task BarcodeConnectFillsSignInOrRefusesOtherCodes()
+        public async Task StartWithSavedSignInDoesNotWaitForTheServer()
+        {
+            await Servers.SignIn(Servers.Personnel, Servers.PersonnelPassword);
+            var silent = new TcpListener(IPAddress.Loopback, 0);
+            silent.Start();
+            try
+            {
+                Settings.ApiUrl = $"http://localhost:{((IPEndPoint)silent.LocalEndpoint).Port}/";
+                var start = Ui.Run(() => new App());
+                Assert.Same(start, await Task.WhenAny(start, Task.Delay(5000)));
+                Assert.IsType<LoginPage>((await start).MainPage);
+            }
+            finally { silent.Stop(); }
+        }
+
+        [Fact]
+        public async Task BarcodeConnectFillsSignInForItsServerOrRefusesOtherCodes()
         {
             var app = await Servers.FreshApp();
             var page = app.MainPage;
-            var code = Convert.ToBase64String(Encoding.UTF8.GetBytes("tr;http://www.panel.example/;g-1;kiosk@firma.example;Gizli.1"));
-            await Ui.Run(() => page.Button("BARKOD").SendClicked());
-            Assert.True(MobileBarcodeScanner.Present("MOBILECONNECT;" + code));
-            await Ui.Until(() => page.Entry("Mail Adresiniz").Text == "kiosk@firma.example");
-
-            Assert.Equal("Gizli.1", await Ui.Run(() => page.Entry("Şifreniz").Text));
-            Assert.Equal("panel.example", await Ui.Run(() => page.Entry("Server Url").Text));
-            Assert.Equal(("tr", "g-1", "http://www.panel.example/"), (Settings.ApiLangCode, Settings.ApiGuid, Settings.ApiUrl));
-
             await Ui.Run(() => page.Button("BARKOD").SendClicked());
             Assert.True(MobileBarcodeScanner.Present("ABC;123"));
             Assert.Equal("Hata", (await Ui.Alert("Hatalı barkod")).Title);
+
+            using (Servers.StartApi(8090))
+            {
+                var url = "http://panel.tracking-host.example:8090/";
+                var code = Convert.ToBase64String(Encoding.UTF8.GetBytes($"tr;{url};g-1;{Servers.Customer};{Servers.CustomerPassword}"));
+                await Ui.Run(() => page.Button("BARKOD").SendClicked());
+                Assert.True(MobileBarcodeScanner.Present("MOBILECONNECT;" + code));
+                await Ui.Until(() => page.Entry("Mail Adresiniz").Text == Servers.Customer);
+
+                Assert.Equal(Servers.CustomerPassword, await Ui.Run(() => page.Entry("Şifreniz").Text));
+                Assert.Equal("panel.tracking-host.example:8090", await Ui.Run(() => page.Entry("Server Url").Text));
+                Assert.Equal(("tr", "g-1", url), (Settings.ApiLangCode, Settings.ApiGuid, Settings.ApiUrl));
+
+                await Ui.Run(() => page.Button("BAĞLAN").SendClicked());
+                await Ui.Until(() => app.MainPage is Dashboard);
+                Assert.Equal(url, Settings.ApiUrl);
+            }
         }
 
         [Fact]
@@ -98,6 +124,7 @@ namespace Wellevel.Tests
         {
             await Servers.SignIn(Servers.Customer, Servers.CustomerPassword);
             var app = await Ui.Run(() => new App());
+            await Ui.Until(() => app.MainPage is Dashboard);
             await Ui.Run(() => app.MainPage = new LoginPage());
             var page = app.MainPage;
 

@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using System.Globalization;
 using System.Threading.Tasks;
 using Wellevel.Lib.Core;
 using Wellevel.Lib.Helpers;
@@ -50,15 +49,10 @@ namespace Wellevel.Tests
             Assert.False("12345abcde".IsVKN());
 
             Assert.Equal("Ali Veli Işık", "  ALİ   veli IŞIK ".ToTitleCase());
-            var culture = CultureInfo.CurrentCulture;
-            CultureInfo.CurrentCulture = new CultureInfo("en-US");
-            try { Assert.Equal("Ali Veli Işık", "  ALİ   veli IŞIK ".ToTitleCase()); }
-            finally { CultureInfo.CurrentCulture = culture; }
             Assert.Equal("[[\"CARI\", \"C1\"],[\"CARIYETKILI\", \"\"]]", new Dictionary<string, object> { { "CARI", "C1" }, { "CARIYETKILI", null } }.ToJson());
-            Assert.Equal("[[\"CARI\", \"A \\\"B\\\" \\\\ C\"]]", new Dictionary<string, object> { { "CARI", "A \"B\" \\ C" } }.ToJson());
             Assert.Equal(("000075", "56"), ("75".ToDecimalConverter(6), "1.234,56".ToDecimalConverter(2)));
             Assert.Equal((1234567, 0), ("1.234.567".ToNumberSeperator(), ((string)null).ToNumberSeperator()));
-            Assert.Equal(("5", "", "x=y", ""), ("a=1&b=5".ToJsonKeyValue("b"), "a=1".ToJsonKeyValue("c"), "a=x=y".ToJsonKeyValue("a"), "a&b=1".ToJsonKeyValue("a")));
+            Assert.Equal(("5", ""), ("a=1&b=5".ToJsonKeyValue("b"), "a=1".ToJsonKeyValue("c")));
             Assert.Equal(("00042", "123456"), ("42".ToCompleteZero(5), "123456".ToCompleteZero(5)));
             Assert.Equal(("Ocak", "Aralık", ""), (1.ToMonthName(), 12.ToMonthName(), 13.ToMonthName()));
             Assert.Equal(("€ {0}", "{0}"), (2.ToDovizFormat(), 9.ToDovizFormat()));

@@ -35,10 +35,15 @@ namespace Wellevel.Tests
                 var qr = await Ui.Run(() => page.Find<ZXingBarcodeImageView>());
                 Assert.Equal(SettingsHelper.Current.ApiGuid + "@@@@@Ayşe Yılmaz@@@@@Zeynep Kaya", qr.BarcodeValue);
 
+                await Task.Delay(2500);
                 Assert.Equal(1, await Servers.Send(Servers.CustomerFirm, "43", "Okan Er"));
                 await Ui.Until(() => app.MainPage.Navigation.ModalStack.OfType<BarcodePage>().Any(p => p != page));
                 var second = (await BarcodePages(app)).Single();
                 Assert.EndsWith("@@@@@Okan Er", await Ui.Run(() => second.Find<ZXingBarcodeImageView>().BarcodeValue));
+
+                // The first page's countdown ends meanwhile: the second one stays its own five seconds.
+                await Task.Delay(4000);
+                Assert.Same(second, (await BarcodePages(app)).SingleOrDefault());
 
                 await Ui.Until(() => app.MainPage.Navigation.ModalStack.Count == 0, seconds: 8);
             }

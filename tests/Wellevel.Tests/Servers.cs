@@ -23,6 +23,14 @@ namespace Wellevel.Tests
         public const string Customer = "ayse@musteri.example", CustomerPassword = "Musteri.123", CustomerFirm = "a4c0e7b2-3f5d-4e8a-b1c9-7d2e6f0a8b31";
         public const string Personnel = "mehmet@firma.example", PersonnelPassword = "Personel.456", PersonnelFirm = "e9d8c7b6-a5f4-4e3d-8c2b-1a0f9e8d7c55";
 
+        // A second panel API, as a barcode or the settings may name another server.
+        public static IDisposable StartApi(int port)
+        {
+            var other = new server::PanelServer.ApiServer(Path.Combine(AppContext.BaseDirectory, "panel.json"), port);
+            other.Start();
+            return other;
+        }
+
         public static IDisposable StartHub()
         {
             var hub = new server::PanelServer.HubServer();

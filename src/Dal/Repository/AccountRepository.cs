@@ -29,7 +29,7 @@ namespace Wellevel.Dal.Repository
             {
                 string url = urlPrefix + string.Format("SignInFromDevice?device_id={0}&device_name={1}&device_type={2}&app_version={3}",
                                                           CrossDeviceInfo.Current.Id,
-                                                          CrossDeviceInfo.Current.DeviceName,
+                                                          Uri.EscapeDataString(CrossDeviceInfo.Current.DeviceName),
                                                           CrossDeviceInfo.Current.Platform,
                                                           CrossDeviceInfo.Current.AppVersion);
 
@@ -98,7 +98,7 @@ namespace Wellevel.Dal.Repository
                 queryParameters.Add("CARIYETKILI", cariYetkiliKod);
                 queryParameters.Add("CARIPERSONEL", cariPersonelKod);
 
-                string url = string.Format(SettingsHelper.Current.ApiUrl + "api/DataConnect/Get?queryKod={0}&queryParameters={1}&firmaId={2}", "TEMEL_API_ACCOUNT_INFO", queryParameters.ToJson(), firmaId);
+                string url = string.Format(SettingsHelper.Current.ApiUrl + "api/DataConnect/Get?queryKod={0}&queryParameters={1}&firmaId={2}", "TEMEL_API_ACCOUNT_INFO", Uri.EscapeDataString(queryParameters.ToJson()), firmaId);
 
                 WebApiHelper helper = new WebApiHelper(this.authentication, url);
                 WebApiResult result = await helper.Connect(ct);

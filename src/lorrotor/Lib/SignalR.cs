@@ -43,5 +43,12 @@ namespace lorrotor.Lib
         {
             return Connection.Start();
         }
+
+        // Stopping waits for the server's answer to the abort: not on the caller's (UI) thread.
+        public void Stop()
+        {
+            var connection = Connection;
+            System.Threading.Tasks.Task.Run(() => connection?.Stop());
+        }
     }
 }
