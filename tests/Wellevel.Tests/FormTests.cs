@@ -130,20 +130,21 @@ namespace Wellevel.Tests
             var layout = new MyLayout(new ContentPage(), "background.png");
             var busy = layout.Find<ActivityIndicator>();
             var cell = new FormPhoneCell(layout, "telefon", "02125550000");
-            var console = Console.Out;
-            var screen = new Screen { Busy = () => busy.IsRunning && busy.IsVisible };
-            Console.SetOut(screen);
-            try { ((TapGestureRecognizer)cell.ctrlPhone.GestureRecognizers.Single()).SendTapped(cell.ctrlPhone); }
-            finally { Console.SetOut(console); }
+            string Tap()
+            {
+                var console = Console.Out;
+                var screen = new Screen { Busy = () => busy.IsRunning && busy.IsVisible };
+                Console.SetOut(screen);
+                try { ((TapGestureRecognizer)cell.ctrlPhone.GestureRecognizers.Single()).SendTapped(cell.ctrlPhone); }
+                finally { Console.SetOut(console); }
+                return screen.ToString().Trim();
+            }
 
-            Assert.Equal("Aranıyor: 02125550000 (busy)", screen.ToString().Trim());
+            Assert.Equal("Aranıyor: 02125550000 (busy)", Tap());
             Assert.False(busy.IsRunning || busy.IsVisible);
 
             cell.SetResult("02125551111", "02125551111");
-            Console.SetOut(screen = new Screen { Busy = () => false });
-            try { ((TapGestureRecognizer)cell.ctrlPhone.GestureRecognizers.Single()).SendTapped(cell.ctrlPhone); }
-            finally { Console.SetOut(console); }
-            Assert.Equal("Aranıyor: 02125551111", screen.ToString().Trim());
+            Assert.Equal("Aranıyor: 02125551111 (busy)", Tap());
         }
 
         [Fact]

@@ -13,18 +13,13 @@ namespace Wellevel.Tests
     // The server stand-in, in this process, at the app's own addresses (the hosts lines point them here).
     static class Servers
     {
-        static readonly Lazy<server::PanelServer.ApiServer> api = new Lazy<server::PanelServer.ApiServer>(() =>
-        {
-            var started = new server::PanelServer.ApiServer(Path.Combine(AppContext.BaseDirectory, "panel.json"));
-            started.Start();
-            return started;
-        });
+        static readonly Lazy<server::PanelServer.ApiServer> api = new Lazy<server::PanelServer.ApiServer>(() => StartApi(80));
 
         public const string Customer = "ayse@musteri.example", CustomerPassword = "Musteri.123", CustomerFirm = "a4c0e7b2-3f5d-4e8a-b1c9-7d2e6f0a8b31";
         public const string Personnel = "mehmet@firma.example", PersonnelPassword = "Personel.456", PersonnelFirm = "e9d8c7b6-a5f4-4e3d-8c2b-1a0f9e8d7c55";
 
-        // A second panel API, as a barcode or the settings may name another server.
-        public static IDisposable StartApi(int port)
+        // The panel API on a port: 80 for the app's own address, another as a barcode or the settings may name.
+        public static server::PanelServer.ApiServer StartApi(int port)
         {
             var other = new server::PanelServer.ApiServer(Path.Combine(AppContext.BaseDirectory, "panel.json"), port);
             other.Start();

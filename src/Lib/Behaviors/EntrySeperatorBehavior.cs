@@ -1,4 +1,3 @@
-using System.Globalization;
 using Wellevel.Lib.CustomControls;
 using Wellevel.Lib.Helpers;
 using Xamarin.Forms;
@@ -47,7 +46,7 @@ namespace Wellevel.Lib.Behaviors
             int isValid = _sender.Text.ToNumberSeperator();
 
             _sender.TextChanged -= OnEntryTextChanged;
-            _sender.Text = isValid.ToString("#,##0", CultureInfo.GetCultureInfo("tr-TR"));
+            _sender.Text = isValid.ToString("#,##0", SharedHelper.ci);
             _sender.TextChanged += OnEntryTextChanged;
 
             if (string.IsNullOrWhiteSpace(isValid.ToString()))

@@ -3,7 +3,6 @@ using Wellevel.Lib.Core;
 using Wellevel.Lib.CustomControls;
 using Wellevel.Lib.Helpers;
 using System;
-using System.Globalization;
 using Xamarin.Forms;
 
 namespace Wellevel.Lib.CustomCells
@@ -25,8 +24,6 @@ namespace Wellevel.Lib.CustomCells
         MyEntry ctrlPercentNumber, ctrlPercentDecimal;
         MyEntry ctrlValueNumber, ctrlValueDecimal;
 
-        static readonly CultureInfo ci = new CultureInfo("tr-TR");
-
         /// <summary>
         /// Put Enabled
         /// </summary>
@@ -44,7 +41,7 @@ namespace Wellevel.Lib.CustomCells
         /// <param name="value">Percent Value</param>
         public void SetResultPercent(double value)
         {
-            var percentVal = value.ToString("#,0.000000", ci).Split(',');
+            var percentVal = value.ToString("#,0.000000", SharedHelper.ci).Split(',');
             if (percentVal.Length > 1)
             {
                 ctrlPercentNumber.Text = percentVal[0];
@@ -59,7 +56,7 @@ namespace Wellevel.Lib.CustomCells
         /// <param name="value">Value Amount</param>
         public void SetResultValue(double value)
         {
-            var valueVal = value.ToString("#,0.00", ci).Split(',');
+            var valueVal = value.ToString("#,0.00", SharedHelper.ci).Split(',');
             if (valueVal.Length > 1)
             {
                 ctrlValueNumber.Text = valueVal[0];
@@ -74,7 +71,7 @@ namespace Wellevel.Lib.CustomCells
         /// <returns>Percent Value</returns>
         public double GetResultPercent()
         {
-            return Convert.ToDouble(Convert.ToDecimal(ctrlPercentNumber.Text + "," + ctrlPercentDecimal.Text, ci));
+            return Convert.ToDouble(Convert.ToDecimal(ctrlPercentNumber.Text + "," + ctrlPercentDecimal.Text, SharedHelper.ci));
         }
         /// <summary>
         /// Get Value
@@ -82,7 +79,7 @@ namespace Wellevel.Lib.CustomCells
         /// <returns>Value Amount</returns>
         public double GetResultValue()
         {
-            return Convert.ToDouble(Convert.ToDecimal(ctrlValueNumber.Text + "," + ctrlValueDecimal.Text, ci));
+            return Convert.ToDouble(Convert.ToDecimal(ctrlValueNumber.Text + "," + ctrlValueDecimal.Text, SharedHelper.ci));
         }
 
         /// <summary>
@@ -158,7 +155,7 @@ namespace Wellevel.Lib.CustomCells
 
             ctrlPercentNumber.EntryChanged += (sender, val) =>
             {
-                this.EntryPercentChanged.Invoke(this, (double)Convert.ToDecimal(val + "," + SharedHelper.ToDecimalConverter(ctrlPercentDecimal.Text, 6), ci));
+                this.EntryPercentChanged.Invoke(this, (double)Convert.ToDecimal(val + "," + SharedHelper.ToDecimalConverter(ctrlPercentDecimal.Text, 6), SharedHelper.ci));
             };
 
             Label lblComma = new Label
@@ -186,7 +183,7 @@ namespace Wellevel.Lib.CustomCells
             ctrlPercentDecimal.Behaviors.Add(new EntryDecimalBehavior { DecimalLength = 6 });
             ctrlPercentDecimal.EntryChanged += (sender, val) =>
             {
-                this.EntryPercentChanged.Invoke(this, (double)Convert.ToDecimal(ctrlPercentNumber.Text + "," + SharedHelper.ToDecimalConverter(val.ToString(), 6), ci));
+                this.EntryPercentChanged.Invoke(this, (double)Convert.ToDecimal(ctrlPercentNumber.Text + "," + SharedHelper.ToDecimalConverter(val.ToString(), 6), SharedHelper.ci));
             };
 
 
@@ -219,7 +216,7 @@ namespace Wellevel.Lib.CustomCells
 
             ctrlValueNumber.EntryChanged += (sender, val) =>
             {
-                this.EntryValueChanged.Invoke(this, (double)Convert.ToDecimal(val + "," + SharedHelper.ToDecimalConverter(ctrlValueDecimal.Text, 2), ci));
+                this.EntryValueChanged.Invoke(this, (double)Convert.ToDecimal(val + "," + SharedHelper.ToDecimalConverter(ctrlValueDecimal.Text, 2), SharedHelper.ci));
             };
 
             Label lblComma2 = new Label
@@ -247,7 +244,7 @@ namespace Wellevel.Lib.CustomCells
             ctrlValueDecimal.Behaviors.Add(new EntryDecimalBehavior { DecimalLength = 2 });
             ctrlValueDecimal.EntryChanged += (sender, val) =>
             {
-                this.EntryValueChanged.Invoke(this, (double)Convert.ToDecimal(ctrlValueNumber.Text + "," + SharedHelper.ToDecimalConverter(val.ToString(), 2), ci));
+                this.EntryValueChanged.Invoke(this, (double)Convert.ToDecimal(ctrlValueNumber.Text + "," + SharedHelper.ToDecimalConverter(val.ToString(), 2), SharedHelper.ci));
             };
 
 

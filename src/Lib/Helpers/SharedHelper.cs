@@ -20,7 +20,7 @@ namespace Wellevel.Lib.Helpers
             return !string.IsNullOrWhiteSpace(data) ? data.Trim() : "";
         }
 
-        private static readonly CultureInfo ci = new CultureInfo("tr-TR");
+        internal static readonly CultureInfo ci = new CultureInfo("tr-TR");
 
         public static string ToTitleCase(this string str)
         {
