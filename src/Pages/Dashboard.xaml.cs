@@ -119,7 +119,7 @@ namespace Wellevel.Pages
             var lblAppVersion = new Label()
             {
                 FontSize = 12,
-                Text = "Versiyon " + Xamarin.Essentials.AppInfo.VersionString.ToString(), 
+                Text = "Versiyon " + Xamarin.Essentials.AppInfo.VersionString, 
                 HorizontalTextAlignment = TextAlignment.Center,
                 VerticalTextAlignment = TextAlignment.Center,
                 Margin = new Thickness(0, 0, 0, 20),
@@ -150,7 +150,7 @@ namespace Wellevel.Pages
         {
             Device.BeginInvokeOnMainThread(() =>
             {
-                if (Navigation.ModalStack.Where(x => x as ContentPage is BarcodePage).Count() > 0)
+                if (Navigation.ModalStack.Where(x => x is BarcodePage).Count() > 0)
                 {
                     Navigation.PopModalAsync();
                 }

@@ -46,13 +46,13 @@ namespace Wellevel.Lib.Behaviors
             _sender.Text = isValid;
             _sender.TextChanged += OnEntryTextChanged;
 
-            if (string.IsNullOrWhiteSpace(isValid.ToString()))
+            if (string.IsNullOrWhiteSpace(isValid))
             {
                 _sender.SetTrigger(sender, "0");
             }
             else
             {
-                _sender.SetTrigger(sender, isValid.ToString());
+                _sender.SetTrigger(sender, isValid);
             }
         }
     }
