@@ -41,18 +41,18 @@ namespace Wellevel.Lib.Behaviors
         {
             var _sender = (MyEntry)sender;
 
-            string isValid = SharedHelper.ToDecimalConverter(_sender.Text, DecimalLength);
+            string value = SharedHelper.ToDecimalConverter(_sender.Text, DecimalLength);
             _sender.TextChanged -= OnEntryTextChanged;
-            _sender.Text = isValid;
+            _sender.Text = value;
             _sender.TextChanged += OnEntryTextChanged;
 
-            if (string.IsNullOrWhiteSpace(isValid))
+            if (string.IsNullOrWhiteSpace(value))
             {
                 _sender.SetTrigger(sender, "0");
             }
             else
             {
-                _sender.SetTrigger(sender, isValid);
+                _sender.SetTrigger(sender, value);
             }
         }
     }

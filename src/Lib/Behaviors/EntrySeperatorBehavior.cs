@@ -43,19 +43,19 @@ namespace Wellevel.Lib.Behaviors
                 }
             }
 
-            int isValid = _sender.Text.ToNumberSeperator();
+            int value = _sender.Text.ToNumberSeperator();
 
             _sender.TextChanged -= OnEntryTextChanged;
-            _sender.Text = isValid.ToString("#,##0", SharedHelper.ci);
+            _sender.Text = value.ToString("#,##0", SharedHelper.ci);
             _sender.TextChanged += OnEntryTextChanged;
 
-            if (string.IsNullOrWhiteSpace(isValid.ToString()))
+            if (string.IsNullOrWhiteSpace(value.ToString()))
             {
                 _sender.SetTrigger(_sender, "0");
             }
             else
             {
-                _sender.SetTrigger(_sender, isValid.ToString());
+                _sender.SetTrigger(_sender, value.ToString());
             }
         }
     }
