@@ -92,10 +92,6 @@ namespace Wellevel.Pages
         public void LoadBottom()
         {
             slBottom.Children.Clear();
-            var ApiUrl = SettingsHelper.Current.ApiUrl;
-            var ApiGuid = SettingsHelper.Current.ApiGuid;
-            var ApiUserName = SettingsHelper.Current.ApiUserName;
-            var ApiPassword = SettingsHelper.Current.ApiPassword;
 
             slTextBox = new StackLayout
             {

@@ -37,15 +37,13 @@ namespace Wellevel.Views
             VerticalOptions = LayoutOptions.FillAndExpand;
             HorizontalOptions = LayoutOptions.FillAndExpand;
 
-            var stackSearch = new StackLayout()
+            slMain = new StackLayout()
             {
                 Orientation = StackOrientation.Vertical,
                 VerticalOptions = LayoutOptions.CenterAndExpand,
                 HorizontalOptions = LayoutOptions.FillAndExpand,
                 Padding = new Thickness(18, 40, 18, 18),
             };
-
-            this.slMain = stackSearch;
 
             imgLogo = new Image()
             {

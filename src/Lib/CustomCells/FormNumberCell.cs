@@ -42,8 +42,7 @@ namespace Wellevel.Lib.CustomCells
         /// <returns>Output Value</returns>
         public int GetResult()
         {
-            var val = ctrlEntryNumber.Text.ToNumberSeperator();
-            return val;
+            return ctrlEntryNumber.Text.ToNumberSeperator();
         }
 
         /// <summary>
