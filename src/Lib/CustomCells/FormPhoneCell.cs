@@ -20,7 +20,7 @@ namespace Wellevel.Lib.CustomCells
         /// <summary>
         /// Call Tap Gesture
         /// </summary>
-        /// <param name="myLayout">My Beloved Layout</param>
+        /// <param name="myLayout">Layout that shows the busy indicator</param>
         /// <param name="number">Phone Number</param>
         public void callNumber(MyLayout myLayout, string number)
         {
