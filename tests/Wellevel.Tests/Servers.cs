@@ -21,9 +21,9 @@ namespace Wellevel.Tests
         // The panel API on a port: 80 for the app's own address, another as a barcode or the settings may name.
         public static server::PanelServer.ApiServer StartApi(int port)
         {
-            var other = new server::PanelServer.ApiServer(Path.Combine(AppContext.BaseDirectory, "panel.json"), port);
-            other.Start();
-            return other;
+            var started = new server::PanelServer.ApiServer(Path.Combine(AppContext.BaseDirectory, "panel.json"), port);
+            started.Start();
+            return started;
         }
 
         public static IDisposable StartHub()
